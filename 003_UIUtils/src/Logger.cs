@@ -13,7 +13,7 @@ namespace UIUtils
         {
             try
             { 
-                RegistryKey rk = null;
+                RegistryKey rk = Registry.LocalMachine.OpenSubKey(REGKEY_PATH);
                 if (rk != null)
                 {
                     toTrace = (((int)rk.GetValue("App_EnableTraceLogs", 0)) == 1) ? true : false;
