@@ -72,6 +72,7 @@ namespace EvlaVan
                     temp = String.Format("GetOSVeresionString: EXCEPTION {0} - key is null", e.Message);
                 DEBUG.DEBUG_OUT(10, "[API]" + temp + "\n");
             }
+            if (WinNTKey != null) WinNTKey.Close();
             return OS_Version;
         }
 
@@ -84,11 +85,9 @@ namespace EvlaVan
             RegistryKey sk = null;
             try
             {
-                // If any link in this chain is missing, OpenSubKey returns null and the next call
-                // throws NullReferenceException. The catch turns that into the fallback path
-                // below.
-                sk = Registry.LocalMachine.OpenSubKey("System").OpenSubKey("CurrentControlSet").
-                                OpenSubKey("Services").OpenSubKey(xxx_svckey_name).OpenSubKey(svckey_Parameters);
+                // If any key on this path is missing, OpenSubKey returns null, which leads to the
+                // fallback path below.
+                sk = Registry.LocalMachine.OpenSubKey("System\\CurrentControlSet\\Services\\" + xxx_svckey_name + "\\" + svckey_Parameters);
                 if (sk != null)
                 {
                     DEBUG.DEBUG_OUT(10, "[API] OpenServiceKeyParams(" + xxx_svckey_name + ") " +
@@ -112,12 +111,8 @@ namespace EvlaVan
             try
             {
                 // This is the fallback to the bare service key, so callers still get a key when
-                // only Parameters is missing. A missing service key again throws inside the chain
-                // and leaves sk null.
-                sk = Registry.LocalMachine.OpenSubKey("System").
-                         OpenSubKey("CurrentControlSet"). 
-                           OpenSubKey("Services").
-                             OpenSubKey(xxx_svckey_name);
+                // only Parameters is missing. A missing service key leaves sk null.
+                sk = Registry.LocalMachine.OpenSubKey("System\\CurrentControlSet\\Services\\" + xxx_svckey_name);
                 if (sk != null)
                 {
                     DEBUG.DEBUG_OUT(10, "[API] OpenServiceKeyParams(" + xxx_svckey_name + ") " +
@@ -235,9 +230,7 @@ namespace EvlaVan
             RegistryKey sk = null;
             try
             {
-                sk = Registry.LocalMachine.OpenSubKey("Software").
-                            OpenSubKey(app_swkey).
-                            OpenSubKey(app_subkey);
+                sk = Registry.LocalMachine.OpenSubKey("Software\\" + app_swkey + "\\" + app_subkey);
                 if (sk != null)
                 {
                     sk.Close();
@@ -269,9 +262,7 @@ namespace EvlaVan
             RegistryKey sk = null;
             try
             {
-                sk = Registry.LocalMachine.OpenSubKey("Software").
-                            OpenSubKey(app_swkey).
-                            OpenSubKey(dbwm_subkey);
+                sk = Registry.LocalMachine.OpenSubKey("Software\\" + app_swkey + "\\" + dbwm_subkey);
                 if (sk != null)
                 {
                     Object obj = sk.GetValue(ValueName);
@@ -311,9 +302,7 @@ namespace EvlaVan
             RegistryKey sk = null;
             try
             {
-                sk = Registry.LocalMachine.OpenSubKey("Software").
-                            OpenSubKey(app_swkey).
-                            OpenSubKey(app_subkey);
+                sk = Registry.LocalMachine.OpenSubKey("Software\\" + app_swkey + "\\" + app_subkey);
                 if (sk != null)
                 {
                     Object obj = sk.GetValue(ValueName);
@@ -373,9 +362,7 @@ namespace EvlaVan
             RegistryKey sk = null;
             try
             {
-                sk = Registry.LocalMachine.OpenSubKey("Software").
-                            OpenSubKey(app_swkey).
-                            OpenSubKey(app_subkey);
+                sk = Registry.LocalMachine.OpenSubKey("Software\\" + app_swkey + "\\" + app_subkey);
                 if (sk != null)
                 {
                     Object obj = sk.GetValue(ValueName);
@@ -410,9 +397,7 @@ namespace EvlaVan
             RegistryKey sk = null;
             try
             {
-                sk = Registry.LocalMachine.OpenSubKey("Software").
-                            OpenSubKey(app_swkey).
-                            OpenSubKey(dbwm_subkey);
+                sk = Registry.LocalMachine.OpenSubKey("Software\\" + app_swkey + "\\" + dbwm_subkey);
                 if (sk != null)
                 {
                     Object obj = sk.GetValue(ValueName);
@@ -449,10 +434,7 @@ namespace EvlaVan
             RegistryKey sk = null;
             try
             {
-                sk = Registry.LocalMachine.OpenSubKey("Software").
-                            OpenSubKey(app_swkey).
-                            OpenSubKey(app_subkey).
-                            OpenSubKey(guidstr);
+                sk = Registry.LocalMachine.OpenSubKey("Software\\" + app_swkey + "\\" + app_subkey + "\\" + guidstr);
                 if (sk != null)
                 {
                     Object obj = sk.GetValue(ValueName);
@@ -541,10 +523,7 @@ namespace EvlaVan
             RegistryKey sk = null;
             try
             {
-                sk = Registry.LocalMachine.OpenSubKey("Software").
-                            OpenSubKey(app_swkey).
-                            OpenSubKey(app_subkey).
-                            OpenSubKey(guidstr);
+                sk = Registry.LocalMachine.OpenSubKey("Software\\" + app_swkey + "\\" + app_subkey + "\\" + guidstr);
                 if (sk != null)
                 {
                     Object obj = sk.GetValue(ValueName);

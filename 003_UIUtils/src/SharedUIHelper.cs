@@ -68,7 +68,7 @@ namespace UIUtils
         private Dictionary<string, HashSet<string>> LeAppearance = new Dictionary<string, HashSet<string>>()
         {
             { "hearing aid", new HashSet<string> { "2624", "2625", "2626", "2627" } },
-            { "gaming", new HashSet<string> { "2688", "2681", "2682" } },
+            { "gaming", new HashSet<string> { "2688", "2689", "2690" } },
             { "wearable audio", new HashSet<string> { "2368", "2369", "2370", "2371", "2372" } }
         };
 
