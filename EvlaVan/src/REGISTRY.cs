@@ -80,17 +80,17 @@ namespace EvlaVan
         /// Returns the service's Parameters subkey if it exists, otherwise the service key itself,
         /// otherwise null. The caller owns the returned key and must Close it.
         /// </summary>
-        internal static RegistryKey OpenServiceKeyParams(string xxx_svckey_name)
+        internal static RegistryKey OpenServiceKeyParams(string svckey_name)
         {
             RegistryKey sk = null;
             try
             {
                 // If any key on this path is missing, OpenSubKey returns null, which leads to the
                 // fallback path below.
-                sk = Registry.LocalMachine.OpenSubKey("System\\CurrentControlSet\\Services\\" + xxx_svckey_name + "\\" + svckey_Parameters);
+                sk = Registry.LocalMachine.OpenSubKey("System\\CurrentControlSet\\Services\\" + svckey_name + "\\" + svckey_Parameters);
                 if (sk != null)
                 {
-                    DEBUG.DEBUG_OUT(10, "[API] OpenServiceKeyParams(" + xxx_svckey_name + ") " +
+                    DEBUG.DEBUG_OUT(10, "[API] OpenServiceKeyParams(" + svckey_name + ") " +
                         "Found Parameters subkey\n");
                     return sk;
                 }
@@ -98,7 +98,7 @@ namespace EvlaVan
             catch (Exception e)
             {
                 String msg = String.Format("OpenServiceKeyParams: EXCEPTION " + e.Message + " - failed to open service " +
-                    "key " + xxx_svckey_name + "/Parameters");
+                    "key " + svckey_name + "/Parameters");
                 DEBUG.DEBUG_OUT(10, "[API]" + msg + "\n");
             }
 
@@ -112,10 +112,10 @@ namespace EvlaVan
             {
                 // This is the fallback to the bare service key, so callers still get a key when
                 // only Parameters is missing. A missing service key leaves sk null.
-                sk = Registry.LocalMachine.OpenSubKey("System\\CurrentControlSet\\Services\\" + xxx_svckey_name);
+                sk = Registry.LocalMachine.OpenSubKey("System\\CurrentControlSet\\Services\\" + svckey_name);
                 if (sk != null)
                 {
-                    DEBUG.DEBUG_OUT(10, "[API] OpenServiceKeyParams(" + xxx_svckey_name + ") " +
+                    DEBUG.DEBUG_OUT(10, "[API] OpenServiceKeyParams(" + svckey_name + ") " +
                         "subkey Parameters not found, returning base key\n");
                     return sk;
                 }
@@ -123,7 +123,7 @@ namespace EvlaVan
             catch (Exception e)
             {
                 String msg = String.Format("OpenServiceKeyParams: EXCEPTION " + e.Message + " - " +
-                    "failed to open service key " + xxx_svckey_name);
+                    "failed to open service key " + svckey_name);
                 DEBUG.DEBUG_OUT(10, "[API]" + msg + "\n");
             }
 
@@ -475,8 +475,7 @@ namespace EvlaVan
                 sk = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Control\Class\{4d36e972-e325-11ce-bfc1-08002be10318}");
                 if (sk != null)
                 {
-                    var subSubKeys = sk.GetSubKeyNames();
-                    foreach (var subKeyName in subSubKeys)
+                    foreach (var subKeyName in sk.GetSubKeyNames())
                     {
                         // Any exception while opening or reading a subkey ends the whole scan. The
                         // method then returns false, even if a later subkey would have matched.
@@ -1077,7 +1076,7 @@ namespace EvlaVan
         {
             // GetRegistryConnectedScore always assigns score, so a missing value arrives as -1
             // from that method rather than from this initializer.
-            int result = (int)-1;
+            int result = -1;
             GetRegistryConnectedScore(guid, ref result);
             return result;
         }
@@ -1162,10 +1161,10 @@ namespace EvlaVan
         {
             if (KAPS_ApplicationKeyExists())
             {
-                UInt64 sdterm = 0;
-                if (GetRegistryKAPSEnable(guid, ref sdterm))
+                UInt64 result = 0;
+                if (GetRegistryKAPSEnable(guid, ref result))
                 {
-                    if (sdterm == 0) return false; else return true;
+                    if (result == 0) return false; else return true;
                 }
                 else // default is true
                     return true;
@@ -1180,10 +1179,10 @@ namespace EvlaVan
         {
             if (KAPS_ApplicationKeyExists())
             {
-                UInt64 sdterm = 0;
-                if (GetRegistryVPNInhibited(guid, ref sdterm))
+                UInt64 result = 0;
+                if (GetRegistryVPNInhibited(guid, ref result))
                 {
-                    if (sdterm == 0) return false; else return true;
+                    if (result == 0) return false; else return true;
                 }
                 else
                     return false;	// default is false
@@ -1198,10 +1197,10 @@ namespace EvlaVan
         {
             if (KAPS_ApplicationKeyExists())
             {
-                UInt64 sdterm = 0;
-                if (GetRegistryAirplaneModeInhibited(guid, ref sdterm))
+                UInt64 result = 0;
+                if (GetRegistryAirplaneModeInhibited(guid, ref result))
                 {
-                    if (sdterm == 0) return false; else return true;
+                    if (result == 0) return false; else return true;
                 }
                 else
                     return false;	// default is false
@@ -1216,10 +1215,10 @@ namespace EvlaVan
         {
             if (KAPS_ApplicationKeyExists())
             {
-                UInt64 sdterm = 0;
-                if (GetRegistryIsDBSPrimary(guid, ref sdterm))
+                UInt64 result = 0;
+                if (GetRegistryIsDBSPrimary(guid, ref result))
                 {
-                    if (sdterm == 0) return false; else return true;
+                    if (result == 0) return false; else return true;
                 }
                 else
                     return false;	// default is false
@@ -1561,10 +1560,10 @@ namespace EvlaVan
         {
             if (KAPS_ApplicationKeyExists())
             {
-                UInt64 termcntl = 0;
-                if (GetRegistryLBEnable(ref termcntl))
+                UInt64 result = 0;
+                if (GetRegistryLBEnable(ref result))
                 {
-                    if (termcntl == 0) return false; else return true;
+                    if (result == 0) return false; else return true;
                 }
             }
             return false;
@@ -1703,10 +1702,10 @@ namespace EvlaVan
         {
             if (KAPS_ApplicationKeyExists())
             {
-                UInt64 termcntl = 0;
-                if (GetRegistryLBPaused(ref termcntl))
+                UInt64 result = 0;
+                if (GetRegistryLBPaused(ref result))
                 {
-                    if (termcntl == 0) return false; else return true;
+                    if (result == 0) return false; else return true;
                 }
             }
             return false;
