@@ -308,11 +308,9 @@ namespace UIUtils
         {
             try
             {
-                string Args = TOAST_ACTIVATED_STR;
-
-                if (LaunchAppByAumid(GetWindowsAppAUMID(true), Args) == 0)
+                if (LaunchAppByAumid(GetWindowsAppAUMID(true), TOAST_ACTIVATED_STR) == 0)
                 {
-                    LaunchAppByAumid(GetWindowsAppAUMID(false), Args);
+                    LaunchAppByAumid(GetWindowsAppAUMID(false), TOAST_ACTIVATED_STR);
                 }
             }
             catch (Exception e)
